@@ -100,6 +100,7 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
 
         ImgDict["imgData"].gameObject.SetActive(true);
         ImgDict["imgColor"].gameObject.SetActive(false);
+        if (!GameMgr.Instance.isShowSign) ShowSign();
     }
 
     public void ShowCurrCar()

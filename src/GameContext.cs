@@ -40,4 +40,6 @@ public class GameContext:MonoBehaviour
 			
 		Time.timeScale = 1;
 	}
+
+	void OnApplicationQuit() { PreviewLabs.PlayerPrefs.Flush(); }
 }

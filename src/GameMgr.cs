@@ -70,6 +70,17 @@ public class GameMgr {
 		start = false;
 		useFull = false;
 
+		time = 60;
+		timer = 1;
+		score = 0;
+		coins = 0;
+		miss = 0;
+
+		distance = 0;
+		highSpeedAll = 0;
+		highSpeedOnce = 0;
+		over = false;
+
 		lineCarControl.MaxSpeed = CarManager.Instance.currentCar.MaxSpeed;
 		lineCarControl.Brake = CarManager.Instance.currentCar.Brake;
 		lineCarControl.Acc= CarManager.Instance.currentCar.Acc;
@@ -173,19 +184,14 @@ public class GameMgr {
 		ViewBase<PauseViewPresenter> .Instance.SetDefController ();
 		lineCarControl.rigi.isKinematic = false;
 		lineCarControl.collider.isTrigger = false;
-
-		time = 60;
-		timer = 1;
-		score = 0;
-		coins = 0;
-
-		distance = 0;
-		highSpeedAll = 0;
-		highSpeedOnce = 0;
-		over = false;
 	}
 
-	public void GameOver(){}
+	public void GameOver(){
+		over = true;
+		lineCarControl.rigi.isKinematic = true;
+		lineCarControl.collider.isTrigger = true;
+		lineCarControl.lineCarAudio.source.Stop ();
+	}
 
 	#endregion
 	//更新分数
@@ -202,6 +208,7 @@ public class GameMgr {
 
 	public void UpdateDistance()
 	{
+		ViewBase<GameInfoViewPresenter> .Instance.UpdateDistance (distance);
 		// Only Timer maps run the countdown.
 		if (MapManager.Instance.currentMap.type != Map.Type.Timer)
 			return;

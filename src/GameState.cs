@@ -1,0 +1,7 @@
+public enum GameState
+{
+	HOME,
+	CARSSELECT,
+	PLAY,
+	PAUSE
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The vehicle's engine sound.
+/// </summary>
+public class LineCarAudio : MonoBehaviour
+{
+	public AudioSource source;
+}

@@ -1,0 +1,8 @@
+public class ResManager {
+	public static ResManager Instance;
+
+	public ResManager()
+	{
+		Instance = this;
+	}
+}

@@ -1,0 +1,17 @@
+/// <summary>
+/// Plain singleton, made at first use.
+/// </summary>
+public class Single<T> where T : new()
+{
+	private static T instance;
+
+	public static T Instance
+	{
+		get
+		{
+			if (instance == null)
+				instance = new T();
+			return instance;
+		}
+	}
+}
