@@ -406,7 +406,7 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
                 ViewBase<CarsViewPresenter>.Instance.UpdateCoins();
                 break;
         }
-        
+        UpdateTickets();
     }
     /// <summary>
     /// Restarts the countdown coroutine by name, so only one copy runs at a time.

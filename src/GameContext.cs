@@ -18,6 +18,7 @@ public class GameContext:MonoBehaviour
 		}
 		
 		gameContext = this;
+		DontDestroyOnLoad(gameObject);
 		
 		GameManager.SetPackage ("com.high.moto.speed.vas");
 
