@@ -166,11 +166,11 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
     {
         if (PlayerManager.Instance.player.Coins >= CarManager.Instance.currentCar.price)
         {
-            CarManager.Instance.currentCar.Locked = false;
-            UpdateCurrLock();
-
             PlayerManager.Instance.player.Coins = PlayerManager.Instance.player.Coins - CarManager.Instance.currentCar.price;
             UpdateCoins();
+
+            CarManager.Instance.currentCar.Locked = false;
+            UpdateCurrLock();
             ViewBase<TipViewPresenter>.Instance.UpdateTipMessage("Unlock Success");
         }
         else
@@ -336,12 +336,11 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
         }
     }
     /// <summary>
-    /// The ticket is taken before IsOK is checked, because the &amp;&amp; evaluates GetTickets
-    /// first.
+    /// IsOK is checked first, so no ticket is taken while a draw is running.
     /// </summary>
     public void BonusStart()
     {
-        if (PlayerManager.Instance.GetTickets(1) && bonus.IsOK)
+        if (bonus.IsOK && PlayerManager.Instance.GetTickets(1))
         {
             bonus.StartBonusGame();
             UpdateTickets();
@@ -796,7 +795,7 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
                     }
                     else
                     {
-                        h = 24;
+                        h = now.Day == last.Day ? 24 : 0;
                     }
                     if (now.Minute > last.Minute)
                     {

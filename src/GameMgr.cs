@@ -326,7 +326,7 @@ public class GameMgr {
 		} else {
 			lineCarControl.fullAudioSource.Stop ();
 			lineCarControl.flame.SetActive(false);
-			if (lineCarControl.Fuel > 0)
+			if (lineCarControl.MaxSpeed > CarManager.Instance.currentCar.MaxSpeed)
 			{
 				lineCarControl.MaxSpeed -= 20;
 			}
@@ -413,7 +413,7 @@ public class GameMgr {
 			lineCarControl.bodyRotationX = 2;
 			lineCarControl.bodyRotationZ = 4;
 			break;
-		case 4:
+		case 3:
 			lineCarControl.bodyRotationY = 4;
 			lineCarControl.bodyRotationX = 2;
 			lineCarControl.bodyRotationZ = 4;
