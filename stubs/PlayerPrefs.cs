@@ -50,7 +50,6 @@ namespace PreviewLabs
 		public static int GetInt(string key, int defaultValue = 0) { return HasKey(key) ? (int)Numbers(key)[0] : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static float GetFloat(string key, float defaultValue = 0) { return HasKey(key) ? (float)Numbers(key)[0] : defaultValue; }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static bool GetBool(string key, bool defaultValue = false) { return HasKey(key) ? Numbers(key)[0] != 0 : defaultValue; }
 		public static void SetBool(string key, bool value) { Set(key, value ? 1 : 0); }
 
