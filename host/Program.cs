@@ -106,6 +106,11 @@ public static class Program
 		return float.Parse(s, CultureInfo.InvariantCulture);
 	}
 
+	static string OnOff(bool on)
+	{
+		return on ? "on" : "off";
+	}
+
 	/// <summary>The active one with that name drawn on top: the last in the scene's order.</summary>
 	static T Find<T>(string name) where T : Component
 	{
@@ -115,7 +120,8 @@ public static class Program
 		return found;
 	}
 
-	/// <summary>Prints what a player would see: the open panels and, in a race, the road.</summary>
+	/// <summary>Prints what a player would see and hear: the open panels, the music, the garage's
+	/// preview vehicle and, in a race, the player's vehicle and the road.</summary>
 	public static void Screen()
 	{
 		Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
@@ -135,10 +141,16 @@ public static class Program
 					Console.WriteLine("  image " + go.name + (go.GetComponent<Image>().fillAmount < 1 ? " fill " + go.GetComponent<Image>().fillAmount.ToString("0.00") : ""));
 			}
 		}
+		if (SoundManager.Instance != null)
+			Console.WriteLine("music " + (SoundManager.Instance.musicAudioCSource.isPlaying ? "playing" : "stopped"));
+		CarsViewPresenter cars = UnityEngine.Object.FindObjectsOfType<CarsViewPresenter>().FirstOrDefault();
+		if (cars != null && cars.CurrCarObj != null && cars.CurrCarObj.activeInHierarchy)
+			Console.WriteLine("preview " + cars.CurrCarObj.name + ", paint " + cars.CurrCarObj.GetComponent<PlayShare>().bodyMaterial.GetColor("_DiffuseColor"));
 		if (UnityEngine.Object.FindObjectsOfType<GamePlay>().Length == 0 || GameMgr.Instance.lineCarControl == null)
 			return;
 		LineCarControl car = GameMgr.Instance.lineCarControl;
-		Console.WriteLine("vehicle " + car.name + " at " + car.transform.position + ", speed " + (int)car.CurrentSpeed);
+		Console.WriteLine("vehicle " + car.name + " at " + car.transform.position + ", speed " + (int)car.CurrentSpeed + ", camera on " + GameMgr.Instance.tran.parent.name + "/" + GameMgr.Instance.tran.name
+			+ ", flame " + OnOff(car.flame.activeSelf) + ", rear light " + OnOff(car.rearLight.activeSelf) + ", mirror " + OnOff(car.backCamera.enabled));
 		foreach (GameObject ai in PoolW.Instance.onRoad.OrderBy(c => c.transform.position.z))
 			Console.WriteLine("ai car at " + ai.transform.position);
 	}

@@ -154,4 +154,13 @@ public class RaceTests : PlayTest
 		Assert.Equal(("Garage", 1f), (Scene, Time.timeScale));
 		Assert.True(Visible("btnNextCar"));
 	}
+
+	[Fact]
+	public void HornSoundsUnlessTheSoundIsOff()
+	{
+		Race();
+		Assert.Contains("[sound] Car_Horn2\n", Run("tap btnHorn"));
+		Run("tap btnPause", "tap btnShowSet", "tap btnSound", "tap btnCloseSet", "tap btnResume");
+		Assert.DoesNotContain("[sound]", Run("tap btnHorn"));
+	}
 }
