@@ -169,10 +169,10 @@ public static class Scenes
 		{
 			Images(p, "imgFull");
 			Buttons(p, "btnFull", "btnHorn", "btnCamera", "btnPause", "btnSteerLeft", "btnSteerRight");
-			input.controllers = new[] { "Tilt:G", "Buttons:A", "Wheel:W" }.Select(l =>
+			input.controllers = new[] { ("Tilt", "G"), ("Buttons", "A"), ("Wheel", "W") }.Select(l =>
 			{
-				Transform layout = Ui(l.Split(':')[0], p).transform;
-				Buttons(layout, "btnThrottle" + l.Split(':')[1], "btnBrake" + l.Split(':')[1]);
+				Transform layout = Ui(l.Item1, p).transform;
+				Buttons(layout, "btnThrottle" + l.Item2, "btnBrake" + l.Item2);
 				return layout.gameObject;
 			}).ToArray();
 		});

@@ -19,7 +19,7 @@ public class SpawnParent : MonoBehaviour
 			return;
 		spawned = true;
 		lastZ = pos.z;
-		pos.x = lanes[Random.Range(0, 4)];
+		pos.x = lanes[Random.Range(0, lanes.Length)];
 		PoolW.Instance.GetAICar().transform.position = pos;
 	}
 }
