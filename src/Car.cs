@@ -198,7 +198,7 @@ public class Car {
 	public float Acc
 	{
 		get{ 
-			return GameData.carFuel[id][accLevel];
+			return GameData.carAcc[id][accLevel];
 		}
 	}
 }

@@ -438,7 +438,7 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
             return true;
         if (now.Day > PlayerManager.Instance.player.Day)
         {
-            int i1 = 24 - now.Hour;
+            int i1 = 24 - PlayerManager.Instance.player.Hour;
             int i2 = now.Hour;
             if ((i1 + i2) > 24)
                 return true;
@@ -588,27 +588,26 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
                 break;
 
 
-            // btnSign0 grants the award before closing the panel, while the other slots close
-            // first.
+            // Each slot grants the award before closing the panel.
             case "btnSign0":
                 GetSignAward(0);
                 OnBtnSign();
                 break;
             case "btnSign1":
-                OnBtnSign();
                 GetSignAward(1);
+                OnBtnSign();
                 break;
             case "btnSign2":
-                OnBtnSign();
                 GetSignAward(2);
+                OnBtnSign();
                 break;
             case "btnSign3":
-                OnBtnSign();
                 GetSignAward(3);
+                OnBtnSign();
                 break;
             case "btnSign4":
-                OnBtnSign();
                 GetSignAward(4);
+                OnBtnSign();
                 break;
             case "btnSignClose":
                 OnBtnSign();

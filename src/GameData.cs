@@ -1,7 +1,7 @@
 /// <summary>
 /// Prices and stat tables. Upgrade costs are indexed by the current level; the last entry is
 /// never charged and shows as "Max". Stats are [vehicle][level], within the garage's bar scales
-/// (speed 200, brake 20, fuel 10).
+/// (speed 200, brake 20, fuel and acceleration 10).
 /// </summary>
 public static class GameData {
 	public static int[] price = { 0, 3000, 8000 };
@@ -25,5 +25,10 @@ public static class GameData {
 		new float[] { 4, 5, 6, 7 },
 		new float[] { 5, 6, 7, 8 },
 		new float[] { 6, 7, 8, 10 }
+	};
+	public static float[][] carAcc = {
+		new float[] { 5, 6, 7, 8 },
+		new float[] { 6, 7, 8, 9 },
+		new float[] { 7, 8, 9, 10 }
 	};
 }

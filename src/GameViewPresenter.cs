@@ -115,7 +115,6 @@ public class GameViewPresenter : ViewBase<GameViewPresenter>
             case "btnPause":
                 ViewObject.SetActive(false);
                 ViewBase<PauseViewPresenter>.Instance.ShowPanel();
-                SoundManager.Instance.PlayAudio("click");
                 break;
 
         }

@@ -208,6 +208,10 @@ public class MapViewPresenter : ViewBase<MapViewPresenter>
         {
             GameMgr.Instance.police = true;
         }
+        else
+        {
+            GameMgr.Instance.police = false;
+        }
         // Scene names are built as "Play" plus the map Id, so a scene with that name must be in
         // the build.
         SceneManager.LoadScene("Play" + MapManager.Instance.currentMap.Id);

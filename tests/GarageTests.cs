@@ -84,6 +84,10 @@ public class GarageTests : PlayTest
 		Assert.True(Visible("imgGetSign0"));
 		Assert.False(Visible("btnSign0") || Visible("btnSign1"));
 		Assert.Matches("^2[34]:[0-5][0-9]:[0-5][0-9]$", Text("txtSign1"));
+		P.Year = 2000; // a day has passed: the second claim closes the panel and shows the vehicle again
+		ViewBase<CarsViewPresenter>.Instance.ShowSign();
+		Run("tap btnSign1");
+		Assert.Equal((2, 3000, false, true), (P.SignDay, P.Coins, Visible("imgSign"), Visible("CarPos")));
 	}
 
 	[Fact]

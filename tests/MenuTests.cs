@@ -80,12 +80,13 @@ public class MenuTests : PlayTest
 		Assert.False(Visible("btnMap1"));
 		Run("tap btnBack1");
 		Assert.True(Visible("btnMap1"));
-		Run("tap btnNext", "tap btnType1");
+		Run("tap btnNext", "tap btnType0", "tap btnType1");
 		Assert.Contains("[SDK] LoadGame", Run("tap btnPlay"));
 		Assert.True(Visible("imgLoad"));
 		Assert.Equal("Garage", Scene);
 		Run("wait 0.2");
 		Assert.Equal("Play1", Scene);
 		Assert.Equal(Map.Type.Two, MapManager.Instance.currentMap.type);
+		Assert.False(GameMgr.Instance.police);
 	}
 }

@@ -23,7 +23,7 @@ public class RaceTests : PlayTest
 	public void TiltLayoutDrivesSteersBrakesAndCountsHighSpeed()
 	{
 		Race();
-		Run("press btnThrottleG", "wait 2.5");
+		Run("press btnThrottleG", "wait 2");
 		Assert.InRange(Number("txtCurrentSpeed"), 100, 120);
 		Assert.Equal("3", Text("txtCurrentGear"));
 		Assert.True(Visible("txtHighSpeed"));

@@ -46,7 +46,7 @@ public class RuleTests : PlayTest
 			Run("tap btnUp" + stat);
 			Assert.Equal(("Highest Level", left), (Text("txtMessage"), P.Coins));
 		}
-		Assert.Equal(("165", "14", "7"), (Text("txtMaxSpeed"), Text("txtBrake"), Text("txtMaxFuel")));
+		Assert.Equal(("165", "14", "7", "8"), (Text("txtMaxSpeed"), Text("txtBrake"), Text("txtMaxFuel"), Text("txtAcc")));
 	}
 
 	[Fact]
