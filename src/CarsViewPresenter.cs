@@ -438,12 +438,12 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
             return true;
         if (now.Day > PlayerManager.Instance.player.Day)
         {
-            int i1 = 24 - PlayerManager.Instance.player.Hour;
-            int i2 = now.Hour;
-            if ((i1 + i2) > 24)
+            int claimDayHoursLeft = 24 - PlayerManager.Instance.player.Hour;
+            int hoursToday = now.Hour;
+            if ((claimDayHoursLeft + hoursToday) > 24)
                 return true;
 
-            if ((i1 + i2) == 24)
+            if ((claimDayHoursLeft + hoursToday) == 24)
             {
                 if (now.Minute > PlayerManager.Instance.player.Minute)
                     return true;
@@ -559,20 +559,20 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
 
             // Submits the best of the three stored scores.
             case btnRank:
-                int i1 = PlayerManager.Instance.player.Score0;
-                if(PlayerManager.Instance.player.Score1 >i1)
-                    i1 = PlayerManager.Instance.player.Score1;
-                if(PlayerManager.Instance.player.Score2 > i1)
-                    i1 = PlayerManager.Instance.player.Score2;
-                GameManager.ShowLeaderboardsRequested(i1, 1);
+                int rankScore = PlayerManager.Instance.player.Score0;
+                if(PlayerManager.Instance.player.Score1 >rankScore)
+                    rankScore = PlayerManager.Instance.player.Score1;
+                if(PlayerManager.Instance.player.Score2 > rankScore)
+                    rankScore = PlayerManager.Instance.player.Score2;
+                GameManager.ShowLeaderboardsRequested(rankScore, 1);
                 break;
             case btnLevel:
-                int i2 = PlayerManager.Instance.player.Score0;
-                if(PlayerManager.Instance.player.Score1 >i2)
-                    i2 = PlayerManager.Instance.player.Score1;
-                if(PlayerManager.Instance.player.Score2 > i2)
-                    i2 = PlayerManager.Instance.player.Score2;
-                GameManager.ShowAchievementsRequested(i2);
+                int levelScore = PlayerManager.Instance.player.Score0;
+                if(PlayerManager.Instance.player.Score1 >levelScore)
+                    levelScore = PlayerManager.Instance.player.Score1;
+                if(PlayerManager.Instance.player.Score2 > levelScore)
+                    levelScore = PlayerManager.Instance.player.Score2;
+                GameManager.ShowAchievementsRequested(levelScore);
 
                 break;
             case btnSet:
