@@ -301,7 +301,7 @@ public class GameMgr {
 
 		PlayerManager.Instance.AddCoins (coins);
 		ViewBase<OverViewPresenter>.Instance.UpdateOverInfo (score, coins, PlayerManager.Instance.player.Score2, distance, miss, highSpeedAll);
-		ViewBase<OverViewPresenter>.Instance.Show2();
+		ViewBase<OverViewPresenter>.Instance.ShowTimeOver();
 	}
 
 	/// <summary>

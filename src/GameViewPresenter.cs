@@ -41,7 +41,7 @@ public class GameViewPresenter : ViewBase<GameViewPresenter>
         imgFull = ImgDict["imgFull"];
     }
 
-    void BTN(GameObject go, bool b)
+    void HandPress(GameObject go, bool b)
     {
         switch (go.name)
         {
@@ -91,12 +91,12 @@ public class GameViewPresenter : ViewBase<GameViewPresenter>
 
     void OnUp(GameObject go)
     {
-        BTN(go, false);
+        HandPress(go, false);
     }
 
     void OnDown(GameObject go)
     {
-        BTN(go, true);
+        HandPress(go, true);
     }
     public void UpdateImgFull(float f)
     {

@@ -80,7 +80,7 @@ public class OverViewPresenter : ViewBase<OverViewPresenter>
     /// <summary>
     /// Shows the results directly, without the delayed crash step, and freezes time at once.
     /// </summary>
-    public void Show2()
+    public void ShowTimeOver()
     {
         ViewObject.gameObject.SetActive(true);
         ImgDict["imgBroken"].gameObject.SetActive(false);
