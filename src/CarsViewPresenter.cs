@@ -634,11 +634,9 @@ public class CarsViewPresenter : ViewBase<CarsViewPresenter>
     void ShowCar(int id)
     {
         DestroyCar();
-        GameObject go = GameObject.Instantiate(GameContext.gameContext.prefabs[id].gameObject);
-        CurrCarObj = go;
+        CurrCarObj = GameObject.Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         CurrCarObj.GetComponent<AudioListener>().enabled = false;
-        var rigid = CurrCarObj.GetComponent<Rigidbody>();
-        rigid.isKinematic = true;
+        CurrCarObj.GetComponent<Rigidbody>().isKinematic = true;
         // Parenting with worldPositionStays false, then resetting scale and position, snaps the
         // model to CarPos regardless of the prefab's own transform.
         CurrCarObj.transform.SetParent(CarPos, false);

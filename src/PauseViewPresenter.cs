@@ -56,8 +56,7 @@ public class PauseViewPresenter : ViewBase<PauseViewPresenter>
     {
         // 0 means tilt, 1 buttons, 2 wheel; this matches the dropdown order and the
         // SwitchController ids. Other values change nothing.
-        int  ty = SetManager.Instance.ControlType;
-        switch (ty)
+        switch (SetManager.Instance.ControlType)
         {
             case 0:
                     SetTiltController();
