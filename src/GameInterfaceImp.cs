@@ -12,7 +12,7 @@ public class GameInterfaceImp : GameInterface {
 	{
 		// Outside the garage no coins are credited here; the call instead closes the over panel
 		// and resumes the current run.
-		if (SceneManager.GetActiveScene ().name != "Garage") {
+		if (SceneManager.GetActiveScene ().name != GameMgr.Instance.garageName) {
 			ViewBase<OverViewPresenter>.Instance.HidePanel ();
 			GameMgr.Instance.CotinueGame ();
 		} else {
